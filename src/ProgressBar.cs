@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ProgressBar : MonoBehaviour
+{
+	public Image imag;
+
+	public void UpdateValue(float value)
+	{
+		if (!base.gameObject.activeInHierarchy)
+		{
+			base.gameObject.SetActive(value: true);
+		}
+		// Any value of 1 or more hides the bar.
+		if (value >= 1f)
+		{
+			base.gameObject.SetActive(value: false);
+		}
+		imag.fillAmount = value;
+	}
+}
