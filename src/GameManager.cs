@@ -293,6 +293,7 @@ public class GameManager : MonoBehaviour
 		isPause = true;
 		// Example: 300 currency gives a score of 400.
 		PlayerController.Instance.scoresTotem = playerInfo.xpCurrency + 100;
+		PlayerController.Instance.textTotem.text = PlayerController.Instance.scoresTotem.ToString();
 		screenGame.SetActive(value: false);
 		screenLose.SetActive(value: true);
 		GameObject.Find("soundWin").GetComponent<AudioSource>().mute = true;

@@ -38,6 +38,12 @@ public class NewBotController : MonoBehaviour {
     protected bool isDead = false;
     protected Quaternion savedOnDeath;
 
+    void Start()
+    {
+        // FallAttackController gives markers to Rat and Frog only.
+        FallAttackController.Instance.CreateFallAttackButton(this);
+    }
+
     /// <summary>
     /// The health &gt; 0 guard means hits on a dead creature do nothing, so the death rewards are
     /// paid only once.
@@ -64,6 +70,7 @@ public class NewBotController : MonoBehaviour {
                 PlayerController.Instance.healthCurrent += healthOnDeath;
                 PlayerController.Instance.foodCurrent += foodOnDeath;
                 GameManager.Instance.playerInfo.xpCurrency += scoreOnDeath;
+                GameManager.Instance.playerInfo.XP += scoreOnDeath;
             }
             else
             {

@@ -210,6 +210,7 @@ public class PlayerController : MonoBehaviour
         maxspeed = runSpeed;
         trforlocalscale = trForward.localScale;
         animals = GameObject.FindGameObjectsWithTag("Animal");
+        nestingBar = FindObjectOfType<ProgressBar>(true);
         player.GetComponent<Rigidbody>().useGravity = true;
         gm = GetComponent<GameManager>();
         rbpl = player.GetComponent<Rigidbody>();
@@ -337,6 +338,19 @@ public class PlayerController : MonoBehaviour
                 isTurbo = false;
             }
         }
+        // The food button shows while PTC holds food; eating ends after eattimer and eats it.
+        btnFood.SetActive(PTC.coltag == "food" && PTC.colobj != null);
+        if (eatf > 0)
+        {
+            eatf = Mathf.Max(0, eatf - Time.deltaTime);
+            if (eatf == 0 && PTC.coltag == "food" && PTC.colobj != null)
+            {
+                foodCurrent = foodMax;
+                Destroy(PTC.colobj);
+            }
+        }
+        attackf = Mathf.Max(0, attackf - Time.deltaTime);
+        attackfBack = Mathf.Max(0, attackfBack - Time.deltaTime);
         if (player.transform.position.y > -16f)
         {
             btnDown.SetActive(false);
@@ -671,7 +685,7 @@ public class PlayerController : MonoBehaviour
             {
                 if (PTCBack.colobj != null)
                 {
-                    PTCBack.colobj.GetComponent<BotController>().healthCurrent -= Damage * 2 * dmg_multiplier;
+                    PTCBack.colobj.GetComponent<NewBotController>().TakeDamage(Damage * 2 * dmg_multiplier);
                 }
                 SoundPlay("soundPunch");
             }
@@ -694,7 +708,7 @@ public class PlayerController : MonoBehaviour
             {
                 if (PTC.colobj != null)
                 {
-                    PTC.colobj.GetComponent<BotController>().healthCurrent -= Damage * 2 * dmg_multiplier;
+                    PTC.colobj.GetComponent<NewBotController>().TakeDamage(Damage * 2 * dmg_multiplier);
                 }
                 SoundPlay("soundPunch");
             }

@@ -46,10 +46,10 @@ public class Radar : MonoBehaviour
                     if (p.sqrMagnitude < 4950f)
                     {
                         // Aggressive bots are red, other bots yellow, and animals without a
-                        // BotController green.
-                        if (plc.animals[i].GetComponent<BotController>() != null)
+                        // NewBotController green.
+                        if (plc.animals[i].GetComponent<NewBotController>() != null)
                         {
-                            if (plc.animals[i].GetComponent<BotController>().agressive)
+                            if (plc.animals[i].GetComponent<NewBotController>().aggressive)
                             {
                                 gr[i].GetComponent<Image>().color = Color.red;
                             }

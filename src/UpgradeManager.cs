@@ -70,7 +70,7 @@ public class UpgradeManager : MonoBehaviour
         skillHeal = PlayerPrefs.GetInt("skillHeal");
         skillSwipe = PlayerPrefs.GetInt("skillSwipe");
         skillSearch = PlayerPrefs.GetInt("skillSearch");
-        Horn = PlayerPrefs.GetInt("horn");
+        Horn = PlayerPrefs.GetInt("Horn");
 
         if (skillHeal == 1)
         {
@@ -90,7 +90,7 @@ public class UpgradeManager : MonoBehaviour
     public void SavePP()
     {
         // With "Skill_0_lvl" at 5 and "Horn" at 0, this gives (1 + 0.5) * 1 = 1.5.
-        GetComponent<PlayerController>().dmg_multiplier = (1 + PlayerPrefs.GetInt("Skill_0_lvl")/10f) * (1 + PlayerPrefs.GetInt("Horn", 0));
+        GetComponent<PlayerController>().dmg_multiplier = (1 + PlayerPrefs.GetInt("Skill_0_lvl")/10f) * (1 + Horn);
         PlayerController.Instance.healthMax = 100 + Mathf.RoundToInt(100 * healthLvl);
         PlayerController.Instance.foodMax = 100 + Mathf.RoundToInt(100 * foodLvl);
         PlayerController.Instance.energyMax = 100 + Mathf.RoundToInt(100 * agilityLvl);
@@ -102,7 +102,7 @@ public class UpgradeManager : MonoBehaviour
         PlayerPrefs.SetInt("skillHeal", skillHeal);
         PlayerPrefs.SetInt("skillSwipe", skillSwipe);
         PlayerPrefs.SetInt("skillSearch", skillSearch);
-        PlayerPrefs.SetInt("horn", Horn);
+        PlayerPrefs.SetInt("Horn", Horn);
 
         // The currency is written with the levels, so points spent on a purchase are saved along
         // with what they bought.

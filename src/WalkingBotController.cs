@@ -62,7 +62,7 @@ public class WalkingBotController : MonoBehaviour
 			// It fights only while within 100 units of the player.
 			if (enemy != null && Vector3.Distance(base.transform.position, pl.transform.position) < 100f)
 			{
-				if (enemy.GetComponent<BotController>().agressive && enemy.GetComponent<BotController>().healthCurrent > 0f)
+				if (enemy.GetComponent<NewBotController>().aggressive && enemy.GetComponent<NewBotController>().health > 0f)
 				{
 					base.transform.rotation = Quaternion.LookRotation(enemy.transform.position - base.transform.position, Vector3.up);
 					if (Vector3.Distance(base.transform.position, enemy.transform.position) > 3f)
@@ -80,7 +80,7 @@ public class WalkingBotController : MonoBehaviour
 						int num = Random.Range(0, 100);
 						if (num == 0)
 						{
-							enemy.GetComponent<BotController>().healthCurrent -= damage;
+							enemy.GetComponent<NewBotController>().TakeDamage(damage);
 						}
 					}
 				}
@@ -168,6 +168,15 @@ public class WalkingBotController : MonoBehaviour
 		else if (!anim.IsPlaying("WalkFoward"))
 		{
 			anim.CrossFade(stayAnims[Random.Range(0, stayAnims.Length)]);
+		}
+	}
+
+	private void OnTriggerEnter(Collider coll)
+	{
+		// Update keeps to aggressive, living enemies.
+		if (coll.GetComponent<NewBotController>() != null)
+		{
+			enemy = coll.gameObject;
 		}
 	}
 }

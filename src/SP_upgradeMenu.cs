@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class SP_upgradeMenu : MonoBehaviour
+{
+}
