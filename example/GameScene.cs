@@ -29,7 +29,7 @@ public static class GameScene
 			Sound(Obj(s), s);
 		}
 
-		GameObject player = Obj("Player", tag: "Player");
+		GameObject player = Obj("Player", position: new Vector3(0f, 10f, 0f), tag: "Player");
 		player.layer = 20;
 		player.AddComponent<Rigidbody>();
 		player.AddComponent<CharacterController>();

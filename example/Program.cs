@@ -33,7 +33,16 @@ public static class Program
 				continue;
 			}
 			Console.WriteLine("> " + line);
-			string error = Command(line);
+			string error;
+			try
+			{
+				error = Command(line);
+			}
+			catch (Exception e)
+			{
+				// As the engine's console does, a script's exception is printed and play goes on.
+				error = e.GetType().Name + ": " + e.Message;
+			}
 			if (error != null)
 			{
 				Console.WriteLine(error);
@@ -94,7 +103,7 @@ public static class Program
 				return "No member " + words[1] + " that takes " + (value ?? "no value") + " on " + words[0];
 			}
 		}
-		catch (FormatException)
+		catch (Exception e) when (e is FormatException || e is InvalidCastException || e is IndexOutOfRangeException)
 		{
 			return "Can't read " + value + " for " + words[1];
 		}
