@@ -244,9 +244,12 @@ public class BirdGameTests : Scene
 	}
 
 	[Fact]
-	public void AllyFollowsThePlayerAndFightsAnAggressiveBot()
+	public void NeutralBearWandersAndAnAllyFollowsThePlayerAndFightsAnAggressiveBot()
 	{
 		Start("game", ("allyAmount", 1));
+		Vector3 home = Find("Bear").transform.position;
+		Run(20f);
+		Assert.NotEqual(home, Find("Bear").transform.position);
 		Put("Bear", 0f, 0f, 1f);
 		Run(0.1f);
 		Get<neutralToAlly>("Player").GetOverHere();
