@@ -149,7 +149,6 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public string name;
 		public float length;
 	}
 
@@ -164,13 +163,13 @@ namespace UnityEngine
 			{
 				if (!states.TryGetValue(name, out AnimationState state))
 				{
-					states[name] = state = new AnimationState { name = name };
+					states[name] = state = new AnimationState();
 				}
 				return state;
 			}
 		}
 
-		public void Play(string animation) => playing = this[animation].name;
+		public void Play(string animation) => playing = animation;
 
 		public void CrossFade(string animation) => Play(animation);
 

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: vectors, rotations, colours, Mathf, Random and rays.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -14,8 +13,6 @@ namespace UnityEngine
 			this.x = x;
 			this.y = y;
 		}
-
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
 	}
 
 	public struct Vector3
@@ -58,8 +55,6 @@ namespace UnityEngine
 			float m = d.magnitude;
 			return m <= maxDistanceDelta || m < 1e-6f ? target : current + d / m * maxDistanceDelta;
 		}
-
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
 	}
 
 	public struct Quaternion
