@@ -7,7 +7,15 @@ public class BirdGameTests : Scene
 	[Fact]
 	public void StartLoadsProgressShowsTheTutorialAndWalksAfterPlay()
 	{
-		Start("game", ("XP", 100), ("PLEVEL", 3), ("xpCurrency", 70), ("LevelCurrent", 4), ("healthLvl", 2));
+		foreach ((string key, int value) in new[] { ("tutor", 1), ("XP", 100), ("PLEVEL", 3), ("xpCurrency", 70), ("LevelCurrent", 4), ("healthLvl", 2) })
+		{
+			PlayerPrefs.SetInt(key, value);
+		}
+		PlayerPrefs.Save();
+		// A new start reads the saved file.
+		PlayerPrefs.filePath = PlayerPrefs.filePath;
+		EngineLoop.Start("game");
+		EngineLoop.Step();
 		Assert.Equal((100, 3, 70, 4), (Gm.playerInfo.XP, Gm.playerInfo.PLEVEL, Gm.playerInfo.xpCurrency, Gm.playerInfo.LevelCurrent));
 		Assert.Equal(300f, Pc.healthMax);
 		Assert.False(Shown("tutorial"));

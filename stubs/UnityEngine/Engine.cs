@@ -60,7 +60,7 @@ namespace UnityEngine
 						foreach (string line in File.ReadAllLines(path))
 						{
 							string[] part = line.Split('\t');
-							values[part[1]] = part[0] == "i" ? int.Parse(part[2], CultureInfo.InvariantCulture) : float.Parse(part[2], CultureInfo.InvariantCulture);
+							values[part[1]] = part[0] == "i" ? (object)int.Parse(part[2], CultureInfo.InvariantCulture) : float.Parse(part[2], CultureInfo.InvariantCulture);
 						}
 					}
 				}
