@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -33,19 +34,19 @@ public static class Program
 				continue;
 			}
 			Console.WriteLine("> " + line);
-			string error;
+			string reply;
 			try
 			{
-				error = Command(line);
+				reply = Command(line);
 			}
 			catch (Exception e)
 			{
 				// As the engine's console does, a script's exception is printed and play goes on.
-				error = e.GetType().Name + ": " + e.Message;
+				reply = e.GetType().Name + ": " + e.Message;
 			}
-			if (error != null)
+			if (reply != null)
 			{
-				Console.WriteLine(error);
+				Console.WriteLine(reply);
 				continue;
 			}
 			PrintScreen();
@@ -53,7 +54,7 @@ public static class Program
 		PlayerPrefs.Save();
 	}
 
-	/// <summary>Runs one command; returns what was wrong with it, or null.</summary>
+	/// <summary>Runs one command; returns a value read, or what was wrong with the command, else null.</summary>
 	public static string Command(string line)
 	{
 		string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -98,6 +99,11 @@ public static class Program
 			{
 				property.SetValue(target, Parse(value, property.PropertyType));
 			}
+			else if (value == null && (field != null || property != null && property.CanRead))
+			{
+				// A read runs no frame.
+				return words[1] + " = " + Show(field != null ? field.GetValue(target) : property.GetValue(target));
+			}
 			else
 			{
 				return "No member " + words[1] + " that takes " + (value ?? "no value") + " on " + words[0];
@@ -115,7 +121,7 @@ public static class Program
 
 	static object Parse(string value, Type type)
 	{
-		float[] n = type == typeof(Vector2) || type == typeof(Vector3)
+		float[] n = type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color)
 			? value.Split(',').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray() : null;
 		if (type == typeof(Vector2))
 		{
@@ -125,8 +131,44 @@ public static class Program
 		{
 			return new Vector3(n[0], n[1], n[2]);
 		}
+		if (type == typeof(Color))
+		{
+			return new Color(n[0], n[1], n[2], n[3]);
+		}
 		return type == typeof(string) ? value : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 	}
+
+	/// <summary>A value in the form the commands take; an object by its name, a material with its colour and texture.</summary>
+	static string Show(object value)
+	{
+		switch (value)
+		{
+			case null:
+				return "null";
+			case Vector2 v:
+				return Numbers(v.x, v.y);
+			case Vector3 v:
+				return Numbers(v.x, v.y, v.z);
+			case Color c:
+				return Numbers(c.r, c.g, c.b, c.a);
+			case Material m:
+				return m.name + " (color " + Show(m.color) + ", mainTexture " + Show(m.mainTexture) + ")";
+			case UnityEngine.Object o:
+				return o ? o.name : "null";
+			case string s:
+				return s;
+			case IEnumerable e:
+				return "[" + string.Join("; ", e.Cast<object>().Select(Show)) + "]";
+			case IFormattable f:
+				return f.ToString(null, CultureInfo.InvariantCulture);
+		}
+		Type type = value.GetType();
+		return type.IsValueType && !type.IsPrimitive
+			? "{ " + string.Join(", ", type.GetFields().Select(f => f.Name + " = " + Show(f.GetValue(value)))) + " }"
+			: value.ToString();
+	}
+
+	static string Numbers(params float[] n) => string.Join(",", n.Select(f => f.ToString(CultureInfo.InvariantCulture)));
 
 	/// <summary>The screen, plainly: each active Text, the fill of each active bar and the active buttons.</summary>
 	public static void PrintScreen()
