@@ -56,6 +56,10 @@ public class FlyTrigger : MonoBehaviour
 				}
 			}
 		}
+		else
+		{
+			inAirTimer = 0f;
+		}
 		// Speed is reset every frame. Standing on water cuts it to almost zero.
 		walkingControl.movementSpeed = 0.03f;
 		if (PlayerController.Instance.isGround && raycastDown == "water")

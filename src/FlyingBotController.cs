@@ -73,6 +73,8 @@ public class FlyingBotController : NewBotController
 					StopAllCoroutines();
 					startPos = base.transform.position + new Vector3(0f, 11f, 0f);
 					StartCoroutine(Walking());
+					attacking = false;
+					return;
 				}
 				Vector3 vector = pl.transform.position + playerTargetOffset - base.transform.position;
 				distance = vector.sqrMagnitude;

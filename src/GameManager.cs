@@ -110,9 +110,9 @@ public class GameManager : MonoBehaviour
 
 	private void Awake()
 	{
-		// Loading runs before ChangeState("Play"), so the "Play" state is the one that remains.
-		LoadPlayerData();
+		// Loading runs after ChangeState("Play"), so its state, "Pause" under the tutorial, remains.
 		ChangeState("Play");
+		LoadPlayerData();
 		PlayerController.Instance.PlayerHunterModeOff();
 	}
 

@@ -89,9 +89,9 @@ public class Nest : MonoBehaviour
 		PlayerController.Instance.wc.enabled = true;
 		PlayerController.Instance.isNesting = false;
 		PlayerPrefs.SetInt(base.gameObject.name, 1);
-		// Example: foodMax 100 and foodCurrent 40 give 100 - 20 = 80. The result is never below 0.
-		PlayerController.Instance.foodCurrent = Mathf.Max(0f, PlayerController.Instance.foodMax - PlayerController.Instance.foodCurrent * 0.5f);
-		PlayerController.Instance.energyCurrent = Mathf.Max(0f, PlayerController.Instance.energyMax - PlayerController.Instance.energyCurrent * 0.5f);
+		// Example: foodMax 100 and foodCurrent 80 give 80 - 50 = 30. The result is never below 0.
+		PlayerController.Instance.foodCurrent = Mathf.Max(0f, PlayerController.Instance.foodCurrent - PlayerController.Instance.foodMax * 0.5f);
+		PlayerController.Instance.energyCurrent = Mathf.Max(0f, PlayerController.Instance.energyCurrent - PlayerController.Instance.energyMax * 0.5f);
 		GameManager.Instance.playerInfo.xpCurrency += 200;
 	}
 }

@@ -220,8 +220,8 @@ public class PlayerController : MonoBehaviour
         // Player data must be loaded before PLEVEL and PENERGY are read below.
         gm.LoadPlayerData();
 
-        // The Dead flag is written when health reaches zero, so a reload after death restarts the
-        // level once and clears the flag.
+        // The Dead flag is written when health reaches zero and cleared by NewLife, so a reload
+        // after a death without a new life restarts the level once and clears the flag.
         if (PlayerPrefs.GetInt("Dead") == 1)
         {
             PlayerPrefs.SetInt("Dead", 0);
@@ -267,6 +267,7 @@ public class PlayerController : MonoBehaviour
         healthCurrent = healthMax;
         energyCurrent = energyMax;
         foodCurrent = foodMax;
+        PlayerPrefs.SetInt("Dead", 0);
         GameManager.Instance.screenGame.SetActive(true);
 
         gm.screenLose.SetActive(false);
@@ -332,8 +333,8 @@ public class PlayerController : MonoBehaviour
             if (timeTurbo <= 0)
             {
                 trails.SetActive(false);
-                // Undoes the multiplication in PlayerTurbo; if Fly() or Ground() overwrote
-                // flyingSpeed in between, this division applies to the new value.
+                // Undoes the multiplication in PlayerTurbo; if Fly() overwrote flyingSpeed in
+                // between, this division applies to the new value.
                 fc.flyingSpeed /= TURBO_MULTIPLIER;
                 isTurbo = false;
             }
@@ -588,11 +589,15 @@ public class PlayerController : MonoBehaviour
         if (playerType != PlayerType.Ground)
         {
             // Turbo is only allowed while flying and costs 15 energy without a minimum check.
+            // A press while turbo runs restarts its time without boosting again.
+            if (!isTurbo)
+            {
+                fc.flyingSpeed *= TURBO_MULTIPLIER;
+            }
             energyCurrent -= 15;
             timeTurbo = timeTurboMax;
             isTurbo = true;
             trails.SetActive(true);
-            fc.flyingSpeed *= TURBO_MULTIPLIER;
         }
     }
 
@@ -618,6 +623,13 @@ public class PlayerController : MonoBehaviour
         StartCoroutine(ChangeFlyingState(true));
         animator.SetBool("IsSoaring", false);
         animator.SetBool("Landing", true);
+        // Landing ends a running turbo, so the unboosted speed is saved.
+        if (isTurbo)
+        {
+            fc.flyingSpeed /= TURBO_MULTIPLIER;
+            isTurbo = false;
+            trails.SetActive(false);
+        }
         savedFlyingSpeed = fc.flyingSpeed;
         // The walking-state flying speed is fixed at 0.3.
         fc.flyingSpeed = 0.3f;

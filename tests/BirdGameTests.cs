@@ -113,7 +113,14 @@ public class BirdGameTests : Scene
 		Run(1f);
 		Assert.InRange(Player.transform.position.z, 0f, 0.05f);
 		Assert.True(Pc.isGround);
+		// Short gaps with ground between them don't add up to a flight.
 		Put("Player", 0f, 5f, 0f);
+		Run(0.6f);
+		Put("Player", 0f, 0f, 0f);
+		Run(0.1f);
+		Put("Player", 0f, 5f, 0f);
+		Run(0.6f);
+		Assert.Equal(PlayerType.Ground, Pc.playerType);
 		Run(1.7f);
 		Assert.False(Pc.isGround);
 		Assert.True(Pc.fc.enabled && Pc.fc.active && !Pc.wc.enabled);
@@ -138,12 +145,21 @@ public class BirdGameTests : Scene
 		Pc.PlayerTurbo();
 		Assert.Equal(85f, Pc.energyCurrent);
 		Assert.Equal(speed * 2.3f, Pc.fc.flyingSpeed, 4);
+		Pc.PlayerTurbo();
+		Assert.Equal(speed * 2.3f, Pc.fc.flyingSpeed, 4);
 		Run(5.1f);
 		Assert.False(Pc.isTurbo);
 		Assert.Equal(speed, Pc.fc.flyingSpeed, 4);
+		// Landing during a turbo ends it; the next flight has the unboosted speed.
+		Pc.PlayerTurbo();
 		Pc.Ground();
 		Run(0.62f);
 		Assert.True(Shown("btnFly") && !Shown("btnTurbo") && Pc.wc.enabled && Pc.isGround);
+		Put("Player", 0f, 0f, 0f);
+		Run(4.5f);
+		Assert.Equal(0.3f, Pc.fc.flyingSpeed, 4);
+		Pc.Fly();
+		Assert.Equal(speed, Pc.fc.flyingSpeed, 4);
 	}
 
 	[Fact]
@@ -320,7 +336,8 @@ public class BirdGameTests : Scene
 		Put("Player", 10f, 0f, 10f);
 		Run(0.1f);
 		Assert.True(Shown("nestButton"));
-		Pc.foodCurrent = 40;
+		Pc.foodCurrent = 90;
+		Pc.energyCurrent = 10;
 		Pc.CreateEggs();
 		Run(3f);
 		Assert.InRange(Get<Image>("nestingBar").fillAmount, 0.45f, 0.55f);
@@ -330,8 +347,8 @@ public class BirdGameTests : Scene
 		Assert.False(Shown("nestingBar") || Pc.isNesting);
 		Assert.Equal(1, PlayerPrefs.GetInt("Nest"));
 		Assert.Equal(300, Gm.playerInfo.xpCurrency);
-		// 100 - 38 * 0.5: food had dropped by 2 at 4 s.
-		Assert.Equal(81f, Pc.foodCurrent);
+		// Nesting costs half the maximum: 88 - 50, as food had dropped by 2 at 4 s; energy had risen by 3.
+		Assert.Equal((38f, 0f), (Pc.foodCurrent, Pc.energyCurrent));
 	}
 
 	[Fact]
@@ -410,6 +427,7 @@ public class BirdGameTests : Scene
 		Assert.Equal(Pc.healthMax, Pc.healthCurrent);
 		Assert.True(Shown("screenGame") && !Shown("screenLose"));
 		Assert.Equal(GameManager.GameState.Play, Gm.gameState);
+		Assert.Equal(0, PlayerPrefs.GetInt("Dead"));
 		Run(3.6f);
 		Assert.False(Get<Image>("FadeRed").enabled);
 		Pc.healthCurrent = 0;
