@@ -37,11 +37,11 @@ public class FallAttackButton : MonoBehaviour {
 		
 		transform.position = mainCamera.WorldToScreenPoint (target.transform.position);
 
-		Vector3 zeroToScreen = transform.position;
+		Vector3 screenPosition = transform.position;
 
 		// A z value of 0 or less means the target is behind the camera, and then both marks are
 		// hidden.
-		if (zeroToScreen.z > 0 && PlayerController.Instance.isHunting)
+		if (screenPosition.z > 0 && PlayerController.Instance.isHunting)
 		{
 			// Squared distances: 2000 is about 44.7 units, and 200 is about 14.1 units.
 			float distToPlayer = (player.transform.position - target.transform.position).sqrMagnitude;

@@ -27,8 +27,7 @@ public class FlyingBotController : NewBotController
 			// heading.
 			if (Vector3.Distance(base.transform.position, startPos) > freedomDistance)
 			{
-				Vector3 vector = startPos - base.transform.position;
-				base.transform.rotation = Quaternion.LookRotation(vector.normalized);
+				base.transform.rotation = Quaternion.LookRotation((startPos - base.transform.position).normalized);
 			}
 			else
 			{
@@ -76,11 +75,11 @@ public class FlyingBotController : NewBotController
 					attacking = false;
 					return;
 				}
-				Vector3 vector = pl.transform.position + playerTargetOffset - base.transform.position;
-				distance = vector.sqrMagnitude;
+				Vector3 toTarget = pl.transform.position + playerTargetOffset - base.transform.position;
+				distance = toTarget.sqrMagnitude;
 				// Attacks start within 1 unit. Chasing resumes beyond about 2.45 units (squared
 				// 6). In between, the current state is kept.
-				if (vector.sqrMagnitude < 1f && !attacking)
+				if (toTarget.sqrMagnitude < 1f && !attacking)
 				{
 					print("close");
 					StartCoroutine(Attacking());
@@ -88,15 +87,15 @@ public class FlyingBotController : NewBotController
 					// Example: runSpeed_multiplier 1 gives 5 * 1.2 = 6.
 					speed = 5f * (1f + 0.2f * PlayerController.Instance.runSpeed_multiplier);
 				}
-				else if (vector.sqrMagnitude >= 6f)
+				else if (toTarget.sqrMagnitude >= 6f)
 				{
 					StopAllCoroutines();
 					attacking = false;
 					anim.CrossFade("walk");
 					speed = 10f;
-					Debug.DrawRay(base.transform.position, base.transform.position + vector);
+					Debug.DrawRay(base.transform.position, base.transform.position + toTarget);
 				}
-				base.transform.rotation = Quaternion.LookRotation(vector.normalized);
+				base.transform.rotation = Quaternion.LookRotation(toTarget.normalized);
 			}
 			base.transform.position += base.transform.forward * Time.deltaTime * speed;
 		}

@@ -100,8 +100,8 @@ public class GameManager : MonoBehaviour
 				_instance = UnityEngine.Object.FindObjectOfType<GameManager>();
 				if (_instance == null)
 				{
-					GameObject obj = new GameObject("GameManager");
-					_instance = obj.AddComponent<GameManager>();
+					GameObject go = new GameObject("GameManager");
+					_instance = go.AddComponent<GameManager>();
 				}
 			}
 			return _instance;
@@ -357,9 +357,8 @@ public class GameManager : MonoBehaviour
 	public void SaveTutor()
 	{
 		PlayerPrefs.SetInt("tutor", 1);
-		int @int = PlayerPrefs.GetInt("money", 0);
 		// The bonus is given only when "money" is 0 and the component is enabled.
-		if (@int == 0 && GetComponent<IfYouBuyItIGiveYouMoney>().enabled)
+		if (PlayerPrefs.GetInt("money", 0) == 0 && GetComponent<IfYouBuyItIGiveYouMoney>().enabled)
 		{
 			GetComponent<IfYouBuyItIGiveYouMoney>().getMoney();
 		}
@@ -379,8 +378,7 @@ public class GameManager : MonoBehaviour
 		PlayerPrefs.SetInt("xpCurrency", playerInfo.xpCurrency);
 		GetComponent<UpgradeManager>().SavePP();
 		// MaxOpenLevel only ever rises.
-		int @int = PlayerPrefs.GetInt("MaxOpenLevel", 1);
-		if (playerInfo.LevelCurrent > @int)
+		if (playerInfo.LevelCurrent > PlayerPrefs.GetInt("MaxOpenLevel", 1))
 		{
 			PlayerPrefs.SetInt("MaxOpenLevel", playerInfo.LevelCurrent);
 		}

@@ -126,10 +126,10 @@ public class PlayerController : MonoBehaviour
     float attackfull;
     float tenergy;
     bool swimbool;
-    float t;
+    float foodTimer;
     float energyTimer;
     float regenerationTimer;
-    float trft;
+    float trForwardTimer;
     float oot;
     float jumpf;
     public float jumptimer;
@@ -427,12 +427,12 @@ public class PlayerController : MonoBehaviour
     {
         trForward.localScale = trforlocalscale;
 
-        trft += Time.deltaTime;
+        trForwardTimer += Time.deltaTime;
         // Once per second the forward marker is flattened for a single frame and restored on the
         // next.
-        if (trft > 1)
+        if (trForwardTimer > 1)
         {
-            trft = 0;
+            trForwardTimer = 0;
             trForward.localScale = new Vector3(trforlocalscale.x, trforlocalscale.y, 0.01f);
 
         }
@@ -468,12 +468,12 @@ public class PlayerController : MonoBehaviour
             healthCurrent += regenerationSpeed;
         }
 
-        t += Time.deltaTime;
+        foodTimer += Time.deltaTime;
         // Every 4 seconds food drops by 2; at zero each tick costs 3 health and flashes the screen
         // red.
-        if (t > 4f)
+        if (foodTimer > 4f)
         {
-            t = 0;
+            foodTimer = 0;
             foodCurrent -= 2f;
             if (foodCurrent <= 0)
             {

@@ -41,12 +41,12 @@ public class WalkingBotController : MonoBehaviour
 		pl = GameObject.Find("Player");
 		startPos = base.transform.position;
 		// A roll of 1 (1 in 10) starts the bot walking. Every other roll leaves changeStand false.
-		int num = Random.Range(0, 10);
-		if (num == 0)
+		int standRoll = Random.Range(0, 10);
+		if (standRoll == 0)
 		{
 			changeStand = false;
 		}
-		if (num == 1)
+		if (standRoll == 1)
 		{
 			changeStand = true;
 		}
@@ -77,8 +77,7 @@ public class WalkingBotController : MonoBehaviour
 						anim.CrossFade("Hop");
 						// A 1-in-100 chance per frame, so the hit rate follows frame rate: about
 						// 0.6 hits per second at 60 fps.
-						int num = Random.Range(0, 100);
-						if (num == 0)
+						if (Random.Range(0, 100) == 0)
 						{
 							enemy.GetComponent<NewBotController>().TakeDamage(damage);
 						}
@@ -117,32 +116,32 @@ public class WalkingBotController : MonoBehaviour
 		}
 		// Each frame, a 1-in-201 roll can start or stop wandering. Turning and turn direction
 		// toggle the same way below.
-		int num2 = Random.Range(0, 201);
-		if (num2 == 0)
+		int standRoll = Random.Range(0, 201);
+		if (standRoll == 0)
 		{
 			changeStand = false;
 		}
-		if (num2 == 200)
+		if (standRoll == 200)
 		{
 			changeStand = true;
 		}
 		if (changeStand)
 		{
-			int num3 = Random.Range(0, 201);
-			if (num3 == 0)
+			int directionRoll = Random.Range(0, 201);
+			if (directionRoll == 0)
 			{
 				changeRot = false;
 			}
-			if (num3 == 200)
+			if (directionRoll == 200)
 			{
 				changeRot = true;
 			}
-			int num4 = Random.Range(0, 201);
-			if (num4 == 0)
+			int turnRoll = Random.Range(0, 201);
+			if (turnRoll == 0)
 			{
 				changeWalkRot = false;
 			}
-			if (num4 == 200)
+			if (turnRoll == 200)
 			{
 				changeWalkRot = true;
 			}

@@ -46,12 +46,11 @@ public class WalkingControl : MonoBehaviour
 		movement = new Vector2(gm.JoyPos.y, 0f - gm.JoyPos.x);
 		base.transform.rotation = Quaternion.Euler(0f, base.transform.rotation.eulerAngles.y, 0f);
 		base.transform.rotation *= Quaternion.Euler(Vector3.up * -5f * movement.y);
-		// The downward term is also multiplied by movementSpeed, so lowering the speed also slows
-		// falling.
-		float num = -9.8f * Time.deltaTime;
 		anim.SetFloat("Forward", gm.JoyPos.y);
 		anim.SetFloat("Turn", gm.JoyPos.x * 0.4f);
-		moveDirection = new Vector3(0f, num, movement.x * PlayerController.Instance.runSpeed_multiplier);
+		// The downward term is also multiplied by movementSpeed, so lowering the speed also slows
+		// falling.
+		moveDirection = new Vector3(0f, -9.8f * Time.deltaTime, movement.x * PlayerController.Instance.runSpeed_multiplier);
 		moveDirection = base.transform.rotation * moveDirection;
 		moveDirection *= movementSpeed;
 		Debug.DrawLine(base.transform.position, base.transform.position + moveDirection * 10f);

@@ -26,7 +26,7 @@ public class gGame : MonoBehaviour {
 	//--object area
 	public GameObject[] level;
 	public GameObject player;
-	int tt;
+	int frameCount;
     
 
     public float moveUp;
@@ -112,9 +112,9 @@ public class gGame : MonoBehaviour {
 	{
 		if (!pause) {
 
-			// tt counts unpaused frames only. It throttles the time display to every 5th frame and
-			// the rule checks to every 30th.
-			tt++;
+			// frameCount counts unpaused frames only. It throttles the time display to every 5th frame
+			// and the rule checks to every 30th.
+			frameCount++;
 			TimerUpd ();
 			PlayerController();
 			CheckGameRules (p_currentLevel);
@@ -128,7 +128,7 @@ public class gGame : MonoBehaviour {
 			if (myTimer <= 0)
 				myTimer = 0;
 
-			if (tt % 5 == 0) {
+			if (frameCount % 5 == 0) {
 				p_Time = (int)(myTimer);
 				string sm = string.Empty;
 				// Hundredths of a second, so 12.345 seconds shows as "12:34".
@@ -142,7 +142,7 @@ public class gGame : MonoBehaviour {
 			if (myTimer <= 0)
 				myTimer = 0;
 
-			if (tt % 5 == 0) 
+			if (frameCount % 5 == 0) 
 			{
 				p_Time = (int)myTimer;
 			}
@@ -152,7 +152,7 @@ public class gGame : MonoBehaviour {
     void CheckGameRules(int id)
     {
 		// Win and lose rules run on every 30th unpaused frame, not every frame.
-		if (tt % 30==0) 
+		if (frameCount % 30==0) 
 		{
 			//-Level 1
 			if (id == 1) 
