@@ -59,7 +59,7 @@ public class FallAttackController : MonoBehaviour {
 	{
 		// Markers are made only for objects named exactly "Rat" or "Frog".
 		if (target.name == "Rat" || target.name == "Frog" ) {
-			FallAttackButton newFallAttackButton = Instantiate (attackButtonPrefab, Vector3.zero, Quaternion.identity) as FallAttackButton;
+			FallAttackButton newFallAttackButton = Instantiate (attackButtonPrefab, Vector3.zero, Quaternion.identity);
 			newFallAttackButton.target = target.gameObject;
 			newFallAttackButton.transform.SetParent (transform);
 			

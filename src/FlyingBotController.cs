@@ -113,7 +113,7 @@ public class FlyingBotController : NewBotController
 			aggressive = true;
 			// The aim point is 0.2 to 0.6 units to a random side and 2 units ahead. It is fixed in
 			// world axes at entry.
-			playerTargetOffset = coll.gameObject.transform.right * Random.Range(0.2f, 0.6f) * ((!(UnityEngine.Random.Range(0f, 1f) < 0.5f)) ? (-1) : 1) + coll.gameObject.transform.forward * 2f;
+			playerTargetOffset = coll.gameObject.transform.right * Random.Range(0.2f, 0.6f) * (Random.Range(0f, 1f) < 0.5f ? 1 : -1) + coll.gameObject.transform.forward * 2f;
 		}
 	}
 

@@ -97,7 +97,7 @@ public class GameManager : MonoBehaviour
 		{
 			if (_instance == null)
 			{
-				_instance = UnityEngine.Object.FindObjectOfType<GameManager>();
+				_instance = FindObjectOfType<GameManager>();
 				if (_instance == null)
 				{
 					GameObject go = new GameObject("GameManager");
@@ -149,7 +149,7 @@ public class GameManager : MonoBehaviour
 		}
 		CurrencyText.text = playerInfo.xpCurrency.ToString();
 		// XP needed grows by 250 per level: level 1 needs 500, level 2 needs 750.
-		xpBar.fillAmount = (float)playerInfo.XP / (float)(250 + playerInfo.PLEVEL * 250);
+		xpBar.fillAmount = (float)playerInfo.XP / (250 + playerInfo.PLEVEL * 250);
 	}
 
 	/// <summary>
@@ -339,7 +339,7 @@ public class GameManager : MonoBehaviour
 		GetComponent<PlayerController>().energyMax = 100 + Mathf.RoundToInt(20 * PlayerPrefs.GetInt("agilityLvl"));
 		GetComponent<PlayerController>().energyCurrent = GetComponent<PlayerController>().energyMax;
 		// 0.5 per regeneration level.
-		GetComponent<PlayerController>().regenerationSpeed = 0.5f * (float)PlayerPrefs.GetInt("regenerationLvl");
+		GetComponent<PlayerController>().regenerationSpeed = 0.5f * PlayerPrefs.GetInt("regenerationLvl");
 		if (tutor == 0)
 		{
 			totObj.SetActive(value: true);
@@ -351,7 +351,7 @@ public class GameManager : MonoBehaviour
 			ChangeState("Play");
 		}
 		// Example: Skill_0_lvl 5 and Horn 1 give 1.5 * 2 = 3.
-		GetComponent<PlayerController>().dmg_multiplier = (1f + (float)PlayerPrefs.GetInt("Skill_0_lvl", 0) / 10f) * (float)(1 + PlayerPrefs.GetInt("Horn", 0));
+		GetComponent<PlayerController>().dmg_multiplier = (1f + PlayerPrefs.GetInt("Skill_0_lvl", 0) / 10f) * (1 + PlayerPrefs.GetInt("Horn", 0));
 	}
 
 	public void SaveTutor()

@@ -81,7 +81,7 @@ public class Nest : MonoBehaviour
 		// hides it.
 		for (int i = 0; i < 60; i++)
 		{
-			PlayerController.Instance.nestingBar.UpdateValue((float)i / 60f);
+			PlayerController.Instance.nestingBar.UpdateValue(i / 60f);
 			yield return new WaitForSeconds(0.1f);
 		}
 		PlayerController.Instance.nestingBar.UpdateValue(1f);

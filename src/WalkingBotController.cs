@@ -50,7 +50,7 @@ public class WalkingBotController : MonoBehaviour
 		{
 			changeStand = true;
 		}
-		mat.material.mainTexture = horseTexture[UnityEngine.Random.Range(0, horseTexture.Length)];
+		mat.material.mainTexture = horseTexture[Random.Range(0, horseTexture.Length)];
 	}
 
 	private void Update()

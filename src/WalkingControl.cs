@@ -43,7 +43,7 @@ public class WalkingControl : MonoBehaviour
 	{
 		// Joystick y drives forward motion. Joystick x turns the bird by 5 * x degrees per fixed
 		// step.
-		movement = new Vector2(gm.JoyPos.y, 0f - gm.JoyPos.x);
+		movement = new Vector2(gm.JoyPos.y, -gm.JoyPos.x);
 		base.transform.rotation = Quaternion.Euler(0f, base.transform.rotation.eulerAngles.y, 0f);
 		base.transform.rotation *= Quaternion.Euler(Vector3.up * -5f * movement.y);
 		anim.SetFloat("Forward", gm.JoyPos.y);

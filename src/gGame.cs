@@ -52,7 +52,7 @@ public class gGame : MonoBehaviour {
 	public bool m_moveUp = true;
 	//--------
 	void Start() {
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		   // This must run before LoadLevel, because p_currentLevel comes from the saved "pclevel"
 		   // key.
 		   LoadPlayerData();
@@ -129,7 +129,7 @@ public class gGame : MonoBehaviour {
 				myTimer = 0;
 
 			if (frameCount % 5 == 0) {
-				p_Time = (int)(myTimer);
+				p_Time = (int)myTimer;
 				string sm = string.Empty;
 				// Hundredths of a second, so 12.345 seconds shows as "12:34".
 				int value = (int)(myTimer % 1f * 100);
