@@ -48,11 +48,11 @@ public class FlyTrigger : MonoBehaviour
 				checkGroundTimer = 0.5f;
 				if (raycastDown == "water" || raycastDown == string.Empty)
 				{
-					btnGRND.SetActive(value: false);
+					btnGRND.SetActive(false);
 				}
 				else
 				{
-					btnGRND.SetActive(value: true);
+					btnGRND.SetActive(true);
 				}
 			}
 		}

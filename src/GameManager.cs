@@ -281,8 +281,8 @@ public class GameManager : MonoBehaviour
 		SavePlayerData();
 		gameState = GameState.Win;
 		Time.timeScale = 0f;
-		screenGame.SetActive(value: false);
-		screenWin.SetActive(value: true);
+		screenGame.SetActive(false);
+		screenWin.SetActive(true);
 		// Stores the time modulo 180, a value from 0 up to under 180.
 		PlayerPrefs.SetFloat("ADS_Timer", Time.time % 180f);
 	}
@@ -294,8 +294,8 @@ public class GameManager : MonoBehaviour
 		// Example: 300 currency gives a score of 400.
 		PlayerController.Instance.scoresTotem = playerInfo.xpCurrency + 100;
 		PlayerController.Instance.textTotem.text = PlayerController.Instance.scoresTotem.ToString();
-		screenGame.SetActive(value: false);
-		screenLose.SetActive(value: true);
+		screenGame.SetActive(false);
+		screenLose.SetActive(true);
 		GameObject.Find("soundWin").GetComponent<AudioSource>().mute = true;
 	}
 
@@ -342,12 +342,12 @@ public class GameManager : MonoBehaviour
 		GetComponent<PlayerController>().regenerationSpeed = 0.5f * PlayerPrefs.GetInt("regenerationLvl");
 		if (tutor == 0)
 		{
-			totObj.SetActive(value: true);
+			totObj.SetActive(true);
 			ChangeState("Pause");
 		}
 		else
 		{
-			totObj.SetActive(value: false);
+			totObj.SetActive(false);
 			ChangeState("Play");
 		}
 		// Example: Skill_0_lvl 5 and Horn 1 give 1.5 * 2 = 3.

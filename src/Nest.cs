@@ -23,7 +23,7 @@ public class Nest : MonoBehaviour
 		if (PlayerPrefs.GetInt(base.gameObject.name, 0) == 1)
 		{
 			withEggs = true;
-			eggs.SetActive(value: true);
+			eggs.SetActive(true);
 		}
 	}
 
@@ -34,11 +34,11 @@ public class Nest : MonoBehaviour
 			// A squared distance below 8 means within about 2.83 units.
 			if ((player.transform.position - base.transform.position).sqrMagnitude < 8f)
 			{
-				PlayerController.Instance.nestButton.SetActive(value: true);
+				PlayerController.Instance.nestButton.SetActive(true);
 			}
 			else
 			{
-				PlayerController.Instance.nestButton.SetActive(value: false);
+				PlayerController.Instance.nestButton.SetActive(false);
 			}
 		}
 	}
@@ -74,7 +74,7 @@ public class Nest : MonoBehaviour
 		PlayerController.Instance.wc.enabled = false;
 		PlayerController.Instance.isNesting = true;
 		withEggs = true;
-		PlayerController.Instance.nestButton.SetActive(value: false);
+		PlayerController.Instance.nestButton.SetActive(false);
 		// The trigger is turned off so a filled nest stops registering the player.
 		GetComponent<SphereCollider>().enabled = false;
 		// 60 steps of 0.1 s take about 6 seconds of scaled time. The bar runs 0 to 59/60, then 1
@@ -85,7 +85,7 @@ public class Nest : MonoBehaviour
 			yield return new WaitForSeconds(0.1f);
 		}
 		PlayerController.Instance.nestingBar.UpdateValue(1f);
-		eggs.SetActive(value: true);
+		eggs.SetActive(true);
 		PlayerController.Instance.wc.enabled = true;
 		PlayerController.Instance.isNesting = false;
 		PlayerPrefs.SetInt(base.gameObject.name, 1);

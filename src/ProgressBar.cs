@@ -9,12 +9,12 @@ public class ProgressBar : MonoBehaviour
 	{
 		if (!base.gameObject.activeInHierarchy)
 		{
-			base.gameObject.SetActive(value: true);
+			base.gameObject.SetActive(true);
 		}
 		// Any value of 1 or more hides the bar.
 		if (value >= 1f)
 		{
-			base.gameObject.SetActive(value: false);
+			base.gameObject.SetActive(false);
 		}
 		imag.fillAmount = value;
 	}

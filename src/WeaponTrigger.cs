@@ -22,7 +22,7 @@ public class WeaponTrigger : MonoBehaviour
 		{
 			// act must be assigned before the object is enabled.
 			act(coll.gameObject);
-			base.gameObject.SetActive(value: false);
+			base.gameObject.SetActive(false);
 		}
 	}
 
@@ -33,7 +33,7 @@ public class WeaponTrigger : MonoBehaviour
 			liveTimer -= Time.deltaTime;
 			if (liveTimer <= 0f)
 			{
-				base.gameObject.SetActive(value: false);
+				base.gameObject.SetActive(false);
 			}
 		}
 	}

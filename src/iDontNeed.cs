@@ -9,7 +9,7 @@ public class iDontNeed : MonoBehaviour
 		// Hidden in game mode 0. This is checked only at Start.
 		if (gm.playerInfo.GameMode == 0)
 		{
-			base.gameObject.SetActive(value: false);
+			base.gameObject.SetActive(false);
 		}
 	}
 
