@@ -87,7 +87,7 @@ public class NewBotController : MonoBehaviour {
             return;
         }
 
-        // НОВАЯ ЛОГИКА: перезапускает клип, если он проигрывается
+        // Перезапускает клип, если он проигрывается
         sound.volume = 1f;
         if (sound.clip == null || sound.clip.name != clip.name)
         {
