@@ -130,10 +130,9 @@ public class gGame : MonoBehaviour {
 
 			if (frameCount % 5 == 0) {
 				p_Time = (int)myTimer;
-				string sm = string.Empty;
 				// Hundredths of a second, so 12.345 seconds shows as "12:34".
-				int value = (int)(myTimer % 1f * 100);
-				sm = p_Time.ToString () + ":" + value.ToString ();
+				int hundredths = (int)(myTimer % 1f * 100);
+				string sm = p_Time.ToString () + ":" + hundredths.ToString ();
 				textTime.GetComponent<Text> ().text = "Time: " + sm;
 			}
 
